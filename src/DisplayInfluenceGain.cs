@@ -1,0 +1,51 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.Versioning;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityEngine.UI;
+
+ 
+ 
+ 
+    [global::System.Serializable]
+public class DisplayInfluenceGain : MonoBehaviour
+{
+    public DataController dataCtrl;
+    
+    public virtual void  Awake()
+    {
+    }
+    
+    public virtual void  Start()
+    {
+        findDataController();
+    }
+    
+    public virtual void  Update()
+    {
+        int influence;
+        influence = dataCtrl.influenceGainFactor * 10;
+        
+        GetComponent<Text>().text = "Bonus influence gain: +" + influence + "%";
+    }
+    
+    public virtual void  findDataController()
+    {
+        var gameControllerObject = GameObject.FindWithTag("Data Controller");
+        if (gameControllerObject != null)
+        {
+            dataCtrl =
+                ((DataController) (gameControllerObject.GetComponent(typeof(DataController))));
+        }
+        
+        if (dataCtrl == null)
+        {
+            Debug.Log("Cannot find 'DataController' script");
+        }
+    }
+    
+    public virtual void  Main()
+    {
+    }
+}
