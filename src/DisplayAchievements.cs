@@ -43,6 +43,8 @@ public class DisplayAchievements : MonoBehaviour
     
     public virtual void  Awake()
     {
+        achievementsArray = new Array();
+        achievementsArray.length = 25;
         LoadAchievements();
     }
     
