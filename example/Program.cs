@@ -28,12 +28,13 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>Uses saveFolder as Application.persistentDataPath and starts in main_menu.</summary>
+	/// <summary>Uses saveFolder as Application.persistentDataPath and shows the first frame of main_menu.</summary>
 	public static void Start(string saveFolder)
 	{
 		Directory.CreateDirectory(saveFolder);
 		Application.persistentDataPath = saveFolder;
 		Loop.Start("main_menu", Scenes.Build);
+		Loop.Frame(FrameTime);
 	}
 
 	public static void Execute(string line, TextWriter output)
@@ -62,10 +63,12 @@ public static class Program
 		}
 	}
 
-	/// <summary>A frame passes while the player presses; one more runs after the press.</summary>
+	/// <summary>
+	/// Two frames run after the press: the scripts set a button's state one frame after they
+	/// change what it shows, and the player sees the second.
+	/// </summary>
 	private static void Click(string name, TextWriter output)
 	{
-		Loop.Frame(FrameTime);
 		Button button = Loop.sceneObjects.FirstOrDefault(o => o.name == name && o.GetComponent<Button>() != null)?.GetComponent<Button>();
 		if (button != null && button.gameObject.activeInHierarchy && button.interactable)
 		{
@@ -80,6 +83,7 @@ public static class Program
 		}
 		else
 			output.WriteLine(name + " can't be pressed");
+		Loop.Frame(FrameTime);
 		Loop.Frame(FrameTime);
 	}
 
