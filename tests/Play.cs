@@ -23,7 +23,16 @@ public abstract class Play : IDisposable
 	public void Dispose() => Directory.Delete(folder, true);
 
 	/// <summary>Runs the commands; returns what they printed, and keeps the engine's log in log.</summary>
-	protected string Run(params string[] commands)
+	protected string Run(params string[] commands) => Capture(output =>
+	{
+		foreach (string command in commands)
+			Program.Execute(command, output);
+	});
+
+	/// <summary>Starts the program anew on the same save folder.</summary>
+	protected void Restart() => Capture(output => Program.Start(folder));
+
+	private string Capture(Action<TextWriter> action)
 	{
 		StringWriter output = new StringWriter(), error = new StringWriter();
 		TextWriter stdout = Console.Out, stderr = Console.Error;
@@ -31,8 +40,7 @@ public abstract class Play : IDisposable
 		Console.SetError(error);
 		try
 		{
-			foreach (string command in commands)
-				Program.Execute(command, output);
+			action(output);
 		}
 		finally
 		{
@@ -42,9 +50,6 @@ public abstract class Play : IDisposable
 		log = error.ToString();
 		return output.ToString();
 	}
-
-	/// <summary>Starts the program anew on the same save folder.</summary>
-	protected void Restart() => Program.Start(folder);
 
 	protected string Scene => Run("show").Split('\n')[0];
 
