@@ -9,24 +9,22 @@ namespace UnityEngine
 	{
 		public string name;
 
-		/// <summary>Clones the object's GameObject with its children and components.</summary>
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		/// <summary>Clones the component's GameObject with its children and components.</summary>
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Component
 		{
-			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-			GameObject copy = source.Clone(null);
-			return original is GameObject ? (T)(Object)copy : (T)(Object)copy.GetComponent(original.GetType());
+			return (T)original.gameObject.Clone(null).GetComponent(typeof(T));
 		}
 
 		public static void Destroy(Object target)
 		{
-			GameObject gameObject = target as GameObject ?? ((Component)target).gameObject;
+			GameObject gameObject = (GameObject)target;
 			gameObject.transform.SetParent(null, false);
 			Loop.Remove(gameObject);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			(target as GameObject ?? ((Component)target).gameObject).kept = true;
+			((GameObject)target).kept = true;
 		}
 	}
 
@@ -37,8 +35,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 
 		internal Component CopyTo(GameObject owner)
 		{
