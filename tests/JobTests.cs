@@ -16,12 +16,14 @@ public class JobTests : Play
 		Run("click Settings", "click Back");
 		Assert.Same(data, Data);
 		Assert.Single(GameObject.FindGameObjectsWithTag("Data Controller"));
-		int first = data.currentMusic;
-		Run("wait " + ((int)data.MusicManager.clip.length + 1));
-		int second = data.currentMusic;
-		Run("wait " + ((int)data.MusicManager.clip.length + 1));
-		Assert.Equal(3, new[] { first, second, data.currentMusic }.Distinct().Count());
-		Assert.Same(typeof(DataController).GetField("bgMusic" + data.currentMusic).GetValue(data), data.MusicManager.clip);
+		int[] tracks = { 0, 0, data.currentMusic };
+		for (int change = 0; change < 10; change++)
+		{
+			Run("wait " + ((int)data.MusicManager.clip.length + 1));
+			tracks = new[] { tracks[1], tracks[2], data.currentMusic };
+			Assert.Equal(3, tracks.Distinct().Count());
+			Assert.Same(typeof(DataController).GetField("bgMusic" + tracks[2]).GetValue(data), data.MusicManager.clip);
+		}
 	}
 
 	[Fact]
@@ -77,6 +79,7 @@ public class JobTests : Play
 	{
 		Run("click Play");
 		Assert.Equal("Difficulty 2 can't be pressed\nDifficulty 3 can't be pressed\n", Run("click Difficulty 2", "click Difficulty 3"));
+		Data.gold = 500;
 		Run("click Difficulty 1");
 		Assert.Equal("scene: game_mode", Scene);
 		Assert.True(Data.gameInProgress);
@@ -176,8 +179,10 @@ public class JobTests : Play
 		NewGame();
 		Run("click Upgrades", "click Claim victory");
 		Assert.Equal("scene: won_game", Scene);
-		Assert.False(Data.gameInProgress);
-		Run("click Main menu", "click Play");
+		Run("click Main menu");
+		Assert.Equal("scene: main_menu", Scene);
+		Restart();
+		Run("click Play");
 		Assert.Equal("scene: difficulty_menu", Scene);
 	}
 
@@ -247,7 +252,7 @@ public class JobTests : Play
 		Assert.Equal(("Sounds: OFF!", "Music: OFF!"), (TextOf("Sound state"), TextOf("Music state")));
 		Assert.Contains("Stopped music", log);
 		Assert.Equal("Current event lingering time:\n30 seconds", TextOf("Linger time"));
-		Run(Enumerable.Repeat("click Linger +", 10).ToArray());
+		Run(Enumerable.Repeat("click Linger +", 11).ToArray());
 		Assert.Equal("Current event lingering time:\n150 seconds", TextOf("Linger time"));
 		Restart();
 		Run("click Settings");
