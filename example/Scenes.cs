@@ -149,23 +149,21 @@ public static class Scenes
 		game.showTilePanel = Make("Tile panel", null);
 		game.showTileText = Label("Tile info", "", game.showTilePanel.transform);
 
-		string[] stats = { "Influence", "Happiness", "Gold", "Food", "Wood", "Stone", "Ale", "Metal" };
-		game.StatDisplays = new GameObject[stats.Length];
-		for (int i = 0; i < stats.Length; i++)
-		{
-			game.StatDisplays[i] = Make(stats[i] + " display", null);
-			Add<Image>(game.StatDisplays[i]);
-			typeof(GameController).GetField((stats[i] == "Metal" ? "Iron" : stats[i]) + "Text").SetValue(game, new[] { Label(stats[i] + " stat", "", game.StatDisplays[i].transform) });
-		}
+		game.StatDisplays = new GameObject[8];
+		game.InfluenceText = Stat(game, 0, "Influence");
+		game.HappinessText = Stat(game, 1, "Happiness");
+		game.GoldText = Stat(game, 2, "Gold");
+		game.FoodText = Stat(game, 3, "Food");
+		game.WoodText = Stat(game, 4, "Wood");
+		game.StoneText = Stat(game, 5, "Stone");
+		game.AleText = Stat(game, 6, "Ale");
+		game.IronText = Stat(game, 7, "Metal");
 		game.SeasonText = new[] { Label("Season stat", "", null) };
 
 		game.eventLogText = Label("Event log", "", null);
-		GameObject[] logPanels = new GameObject[3];
-		for (int i = 0; i < 3; i++)
-		{
-			logPanels[i] = Make("Event log panel " + (i + 2), null);
-			typeof(GameController).GetField("eventLog" + (i + 2) + "Text").SetValue(game, Label("Event log " + (i + 2), "", logPanels[i].transform));
-		}
+		game.eventLog2Text = Label("Event log 2", "", Make("Event log panel 2", null).transform);
+		game.eventLog3Text = Label("Event log 3", "", Make("Event log panel 3", null).transform);
+		game.eventLog4Text = Label("Event log 4", "", Make("Event log panel 4", null).transform);
 		game.timeText = Label("Time", "", null);
 
 		game.tiles = new GameObject[25];
@@ -195,9 +193,9 @@ public static class Scenes
 		game.winterColor = new Color(0.8f, 0.9f, 1f, 1f);
 
 		EventLogToggleController logs = Control<EventLogToggleController>("Event log toggle", null, c => c.ToggleEventLogs());
-		logs.eventLogPanel2 = logPanels[0];
-		logs.eventLogPanel3 = logPanels[1];
-		logs.eventLogPanel4 = logPanels[2];
+		logs.eventLogPanel2 = game.eventLog2Text.transform.parent.gameObject;
+		logs.eventLogPanel3 = game.eventLog3Text.transform.parent.gameObject;
+		logs.eventLogPanel4 = game.eventLog4Text.transform.parent.gameObject;
 		logs.toggleText = LabelOf(logs);
 
 		Control<StatisticsToggleController>("Statistics", null, c => c.ToggleStatisticsPanel());
@@ -221,12 +219,12 @@ public static class Scenes
 		Add<InfluenceDisplayController>(Label("Influence", "", panel).gameObject);
 		Add<DisplayInfluenceGain>(Label("Influence gain", "", panel).gameObject);
 		OverchargeDisplaysController overcharge = Add<OverchargeDisplaysController>(Make("Overcharge", panel));
-		foreach (string resource in new[] { "Food", "Wood", "Stone", "Ale", "Gold", "Metal" })
-		{
-			string field = resource.ToLowerInvariant() + "Overcharge";
-			typeof(OverchargeDisplaysController).GetField(field + "Display").SetValue(overcharge, Label(resource + " overcharge", "", overcharge.transform));
-			typeof(OverchargeDisplaysController).GetField(field + "Button").SetValue(overcharge, Button("Overcharge " + resource, overcharge.transform, () => overcharge.Overcharge(resource)));
-		}
+		overcharge.foodOverchargeButton = Overcharge(overcharge, "Food", out overcharge.foodOverchargeDisplay);
+		overcharge.woodOverchargeButton = Overcharge(overcharge, "Wood", out overcharge.woodOverchargeDisplay);
+		overcharge.stoneOverchargeButton = Overcharge(overcharge, "Stone", out overcharge.stoneOverchargeDisplay);
+		overcharge.aleOverchargeButton = Overcharge(overcharge, "Ale", out overcharge.aleOverchargeDisplay);
+		overcharge.goldOverchargeButton = Overcharge(overcharge, "Gold", out overcharge.goldOverchargeDisplay);
+		overcharge.metalOverchargeButton = Overcharge(overcharge, "Metal", out overcharge.metalOverchargeDisplay);
 		Menu("Claim victory", panel, m => m.WonGame(), "");
 
 		Menu("Save and exit", null, m => m.SaveAndLoadLevel(), "main_menu");
@@ -297,6 +295,19 @@ public static class Scenes
 		text = Label(name + " text", "", popup.transform);
 		popup.SetActive(false);
 		return popup;
+	}
+
+	private static Text[] Stat(GameController game, int display, string name)
+	{
+		game.StatDisplays[display] = Make(name + " display", null);
+		Add<Image>(game.StatDisplays[display]);
+		return new[] { Label(name + " stat", "", game.StatDisplays[display].transform) };
+	}
+
+	private static Button Overcharge(OverchargeDisplaysController overcharge, string resource, out Text display)
+	{
+		display = Label(resource + " overcharge", "", overcharge.transform);
+		return Button("Overcharge " + resource, overcharge.transform, () => overcharge.Overcharge(resource));
 	}
 
 	private static ButtonColorBlock Colors(Color color) => new ButtonColorBlock { colorBlock = new ColorBlock { normalColor = color } };
