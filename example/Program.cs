@@ -1,5 +1,5 @@
 // The example program: it does the engine's part for the scripts in src/. Its first argument is the
-// save folder; it reads typed commands from standard input (see shared/scenes.md):
+// save folder; it reads typed commands from standard input, as the README tells:
 // click NAME, wait SECONDS, show, quit.
 using System;
 using System.Globalization;
