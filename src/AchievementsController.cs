@@ -167,8 +167,11 @@ public class AchievementsController : MonoBehaviour {
         data.dealtWithVendor = dealtWithVendor;
         data.tilesDemolished = tilesDemolished;
         data.feastOrganised = feastOrganised;
-        formatter.Serialize(file, data);
-        file.Close();
+        try {
+            formatter.Serialize(file, data);
+        } finally {
+            file.Close();
+        }
         Debug.Log("Succesfully saved the achievements.");
     }
     /// <summary>
@@ -180,8 +183,12 @@ public class AchievementsController : MonoBehaviour {
             // The binder limits deserialization to the few types this file is expected to contain.
             formatter.Binder = new AchievementsBinder();
             FileStream file = File.Open(String.Concat(new object[] {Application.persistentDataPath, "/achievementsInfo.dat"}), FileMode.Open);
-            AchievementsData data = (AchievementsData)(formatter.Deserialize(file));
-            file.Close();
+            AchievementsData data;
+            try {
+                data = (AchievementsData)(formatter.Deserialize(file));
+            } finally {
+                file.Close();
+            }
             achievementsArray = ((UnityScript.Lang.Array)(data.achievementsArray));
             well = data.well;
             criminalsKilled = data.criminalsKilled;

@@ -405,8 +405,14 @@ public class DataController : MonoBehaviour
         
         data.influenceGainFactor = influenceGainFactor;
         
-        bf.Serialize(file, data);
-        file.Close();
+        try
+        {
+            bf.Serialize(file, data);
+        }
+        finally
+        {
+            file.Close();
+        }
         Debug.Log("Succesfully saved the game");
     }
     
@@ -439,8 +445,15 @@ public class DataController : MonoBehaviour
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new PlayerDataBinder();
             System.IO.FileStream file = System.IO.File.Open(Application.persistentDataPath + "/playerInfo.dat", System.IO.FileMode.Open);
-            PlayerData data = (PlayerData)bf.Deserialize(file);
-            file.Close();
+            PlayerData data;
+            try
+            {
+                data = (PlayerData)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
             
             premium = data.premium;
             tripleInfluence = data.tripleInfluence;

@@ -94,8 +94,15 @@ public class DisplayAchievements : MonoBehaviour
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new AchievementsDataBinder();
             System.IO.FileStream file = System.IO.File.Open(Application.persistentDataPath + "/achievementsInfo.dat", System.IO.FileMode.Open);
-            AchievementsData data = (AchievementsData)bf.Deserialize(file);
-            file.Close();
+            AchievementsData data;
+            try
+            {
+                data = (AchievementsData)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
             
             object loaded = data.achievementsArray;
             if (!(loaded is Array))

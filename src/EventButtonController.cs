@@ -99,6 +99,8 @@ public class EventButtonController : MonoBehaviour
         buttonWood = wood;
         buttonStone = stone;
         buttonIron = metal;
+        buttonAle = ale;
+        buttonFood = food;
     }
     
     public virtual void  SetupEventButton(string @event, string name, int metal, int gold, int ale, int stone, int wood, int food, string label)
@@ -106,13 +108,15 @@ public class EventButtonController : MonoBehaviour
         ResetButton();
         
         buttonEvent = @event;
-        buttonText.text = name;
+        buttonText.text = name + "\n" + label;
         buttonName = name;
         
         buttonGold = gold;
         buttonWood = wood;
         buttonStone = stone;
         buttonIron = metal;
+        buttonAle = ale;
+        buttonFood = food;
     }
     
     public virtual void  ParseButton()

@@ -236,7 +236,7 @@ public class GameController : MonoBehaviour {
 			TileController currTile = t.GetComponent<TileController>();
 			if (currTile.tileCost <= influence && currTile.disabled == true) {
 				currTile.buttonText.text = "Available";
-				lastTile.tileName = string.Empty;
+				currTile.tileName = string.Empty;
 				currTile.occupied = false;
 				currTile.disabled = false;
 				currTile.button.colors = currTile.availableColors.colorBlock;
@@ -814,7 +814,7 @@ public class GameController : MonoBehaviour {
 						break;
 					
 					case "Autumn":
-						rsc_food = (int)(rsc_food * 0.75f);
+						rsc_food = (int)(rsc_food * 0.7f);
 						break;
 
 					case "Winter":
