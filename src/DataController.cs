@@ -1,9 +1,6 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using System.Runtime.Versioning;
-using Boo.Lang.Runtime;
 using UnityEngine;
  
  

@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 using UnityEngine.UI;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Drives one upgrade, chosen by upgradeName; the name strings must match the switch cases exactly
