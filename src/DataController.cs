@@ -308,9 +308,7 @@ public class DataController : MonoBehaviour
     
     public virtual void  checkDataController()
     {
-        GameObject[] data = null;
-        
-        data = GameObject.FindGameObjectsWithTag("Data Controller");
+        GameObject[] data = GameObject.FindGameObjectsWithTag("Data Controller");
         
         if (data.Length > 1)
             Destroy(gameObject);
@@ -583,22 +581,18 @@ public class DataController : MonoBehaviour
             
             AudioClip selectedMusic = null;
             
-            {
-                int track = randomNumber;
-                
-                if (track == 1)
-                    selectedMusic = bgMusic1;
-                else if (track == 2)
-                    selectedMusic = bgMusic2;
-                else if (track == 3)
-                    selectedMusic = bgMusic3;
-                else if (track == 4)
-                    selectedMusic = bgMusic4;
-                else if (track == 5)
-                    selectedMusic = bgMusic5;
-                else if (track == 6)
-                    selectedMusic = bgMusic6;
-            }
+            if (randomNumber == 1)
+                selectedMusic = bgMusic1;
+            else if (randomNumber == 2)
+                selectedMusic = bgMusic2;
+            else if (randomNumber == 3)
+                selectedMusic = bgMusic3;
+            else if (randomNumber == 4)
+                selectedMusic = bgMusic4;
+            else if (randomNumber == 5)
+                selectedMusic = bgMusic5;
+            else if (randomNumber == 6)
+                selectedMusic = bgMusic6;
             
             
             MusicManager.clip = selectedMusic;

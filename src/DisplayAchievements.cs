@@ -54,8 +54,7 @@ public class DisplayAchievements : MonoBehaviour
             content.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
             content.GetComponent<RectTransform>().sizeDelta = new Vector2(700, 120 + (i * 100));
             
-            Transform panel;
-            panel = (Transform)Instantiate(achievementPanel, new Vector3(0, -15 + (-100 * i), 0), Quaternion.identity);
+            Transform panel = Instantiate(achievementPanel, new Vector3(0, -15 + (-100 * i), 0), Quaternion.identity);
             
             
             panel.GetChild(1).GetChild(0).GetComponent<Text>().fontSize = 20;   // Text
@@ -114,60 +113,56 @@ public class DisplayAchievements : MonoBehaviour
     {
         string name = null;
         
-        {
-            int index = id;
-            
-            if (index == 0)
-                name = "A fresh start";
-            else if (index == 1)
-                name = "Drowner wannabe";
-            else if (index == 2)
-                name = "There can only be one winner!";
-            else if (index == 3)
-                name = "Public executioner";
-            else if (index == 4)
-                name = "Full of compassion";
-            else if (index == 5)
-                name = "Medieval entrepreneur";
-            else if (index == 6)
-                name = "Party like Dionysus";
-            else if (index == 7)
-                name = "That was close!";
-            else if (index == 8)
-                name = "Should I call emergency?";
-            else if (index == 9)
-                name = "Cheers, Reddit!";
-            else if (index == 10)
-                name = "You're naughty!...\nI like you.";
-            else if (index == 11)
-                name = "This will NEVER work!";
-            else if (index == 12)
-                name = "Narcissus";
-            else if (index == 13)
-                name = "Greedy bastard!";
-            else if (index == 14)
-                name = "Townsmaker";
-            else if (index == 15)
-                name = "Opportunist";
-            else if (index == 16)
-                name = "Wrecking ball";
-            else if (index == 17)
-                name = "Horn of plenty";
-            else if (index == 18)
-                name = "Second helping";
-            else if (index == 19)
-                name = "Atheist";
-            else if (index == 20)
-                name = "Till death do us apart";
-            else if (index == 21)
-                name = "Broken piggy bank";
-            else if (index == 22)
-                name = "Hoarder";
-            else if (index == 23)
-                name = "Thousand cuts";
-            else if (index == 24)
-                name = "Neron";
-        }
+        if (id == 0)
+            name = "A fresh start";
+        else if (id == 1)
+            name = "Drowner wannabe";
+        else if (id == 2)
+            name = "There can only be one winner!";
+        else if (id == 3)
+            name = "Public executioner";
+        else if (id == 4)
+            name = "Full of compassion";
+        else if (id == 5)
+            name = "Medieval entrepreneur";
+        else if (id == 6)
+            name = "Party like Dionysus";
+        else if (id == 7)
+            name = "That was close!";
+        else if (id == 8)
+            name = "Should I call emergency?";
+        else if (id == 9)
+            name = "Cheers, Reddit!";
+        else if (id == 10)
+            name = "You're naughty!...\nI like you.";
+        else if (id == 11)
+            name = "This will NEVER work!";
+        else if (id == 12)
+            name = "Narcissus";
+        else if (id == 13)
+            name = "Greedy bastard!";
+        else if (id == 14)
+            name = "Townsmaker";
+        else if (id == 15)
+            name = "Opportunist";
+        else if (id == 16)
+            name = "Wrecking ball";
+        else if (id == 17)
+            name = "Horn of plenty";
+        else if (id == 18)
+            name = "Second helping";
+        else if (id == 19)
+            name = "Atheist";
+        else if (id == 20)
+            name = "Till death do us apart";
+        else if (id == 21)
+            name = "Broken piggy bank";
+        else if (id == 22)
+            name = "Hoarder";
+        else if (id == 23)
+            name = "Thousand cuts";
+        else if (id == 24)
+            name = "Neron";
         
         return name;
     }
@@ -176,60 +171,56 @@ public class DisplayAchievements : MonoBehaviour
     {
         string name = null;
         
-        {
-            int index = id;
-            
-            if (index == 0)
-                name = "Construct your first building";
-            else if (index == 1)
-                name = "Own 7 wells simultaneously";
-            else if (index == 2)
-                name = "Organise a knights tournament";
-            else if (index == 3)
-                name = "Sentence three criminals to death";
-            else if (index == 4)
-                name = "Let a murderer walk away free";
-            else if (index == 5)
-                name = "Occupy all twenty five tiles simultaneously";
-            else if (index == 6)
-                name = "Be in possesion of 10,000 Ale";
-            else if (index == 7)
-                name = "Reach 1% Happiness";
-            else if (index == 8)
-                name = "Have 50,000 Influence points";
-            else if (index == 9)
-                name = "Experience all four seasons";
-            else if (index == 10)
-                name = "Own two brothels";
-            else if (index == 11)
-                name = "Build Mill and Bakery without Wheat Farm";
-            else if (index == 12)
-                name = "Admire statue of yourself";
-            else if (index == 13)
-                name = "Oppress the taxpayers 25 times";
-            else if (index == 14)
-                name = "Have 10,000 Influence points and spend 1,000,000 Gold";
-            else if (index == 15)
-                name = "Make a deal with wandering vendor 5 times";
-            else if (index == 16)
-                name = "Demolish 100 tiles";
-            else if (index == 17)
-                name = "Generate 150 food per second";
-            else if (index == 18)
-                name = "Organise feast twice";
-            else if (index == 19)
-                name = "Demolish a Temple";
-            else if (index == 20)
-                name = "Lose the game";
-            else if (index == 21)
-                name = "Spend 20,000 Gold at once";
-            else if (index == 22)
-                name = "Be in possession of 100,000 Gold";
-            else if (index == 23)
-                name = "Own three Swordsmen's Barracks";
-            else if (index == 24)
-                name = "Threaten to burn down your settlement";
-        }
+        if (id == 0)
+            name = "Construct your first building";
+        else if (id == 1)
+            name = "Own 7 wells simultaneously";
+        else if (id == 2)
+            name = "Organise a knights tournament";
+        else if (id == 3)
+            name = "Sentence three criminals to death";
+        else if (id == 4)
+            name = "Let a murderer walk away free";
+        else if (id == 5)
+            name = "Occupy all twenty five tiles simultaneously";
+        else if (id == 6)
+            name = "Be in possesion of 10,000 Ale";
+        else if (id == 7)
+            name = "Reach 1% Happiness";
+        else if (id == 8)
+            name = "Have 50,000 Influence points";
+        else if (id == 9)
+            name = "Experience all four seasons";
+        else if (id == 10)
+            name = "Own two brothels";
+        else if (id == 11)
+            name = "Build Mill and Bakery without Wheat Farm";
+        else if (id == 12)
+            name = "Admire statue of yourself";
+        else if (id == 13)
+            name = "Oppress the taxpayers 25 times";
+        else if (id == 14)
+            name = "Have 10,000 Influence points and spend 1,000,000 Gold";
+        else if (id == 15)
+            name = "Make a deal with wandering vendor 5 times";
+        else if (id == 16)
+            name = "Demolish 100 tiles";
+        else if (id == 17)
+            name = "Generate 150 food per second";
+        else if (id == 18)
+            name = "Organise feast twice";
+        else if (id == 19)
+            name = "Demolish a Temple";
+        else if (id == 20)
+            name = "Lose the game";
+        else if (id == 21)
+            name = "Spend 20,000 Gold at once";
+        else if (id == 22)
+            name = "Be in possession of 100,000 Gold";
+        else if (id == 23)
+            name = "Own three Swordsmen's Barracks";
+        else if (id == 24)
+            name = "Threaten to burn down your settlement";
         
         return name;
     }

@@ -21,10 +21,7 @@ public class DisplayInfluenceGain : MonoBehaviour
     
     public virtual void  Update()
     {
-        int influence;
-        influence = dataCtrl.influenceGainFactor * 10;
-        
-        GetComponent<Text>().text = "Bonus influence gain: +" + influence + "%";
+        GetComponent<Text>().text = "Bonus influence gain: +" + dataCtrl.influenceGainFactor * 10 + "%";
     }
     
     public virtual void  findDataController()

@@ -221,10 +221,8 @@ public class GameController : MonoBehaviour {
 
 		// There are three passes. First lock every tile, then unlock those the saved influence can
 		// afford, then apply the 25 saved tile names over them.
-		TileController lastTile = null;
 		foreach(GameObject t in tiles) {
 			TileController currTile = t.GetComponent<TileController>();
-			lastTile = currTile;
 			currTile.SetGameControllerReference(this);
 			currTile.occupied = false;
 			currTile.disabled = true;
@@ -322,8 +320,6 @@ public class GameController : MonoBehaviour {
 
 	// Update is called once per frame
 	public virtual void Update() {
-		bool _true = true;
-
 		if (gameRunning == true) {
 			////// VARIABLES ////////
 
@@ -375,7 +371,7 @@ public class GameController : MonoBehaviour {
 					currTile.disabled = false;
 					currTile.button.colors = currTile.availableColors.colorBlock;
 				}
-				else if (currTile.tileCost > influence && currTile.disabled != _true) {
+				else if (currTile.tileCost > influence && currTile.disabled != true) {
 					currTile.occupied = false;
 					currTile.disabled = true;
 					currTile.buttonText.text = "Influence\nrequired:\n\n" + currTile.tileCost;
@@ -670,7 +666,7 @@ public class GameController : MonoBehaviour {
 				dataCtrl.seasonsPassed += 1;
 				timeText.text = (dataCtrl.seasonsPassed/4) + " years and " + (dataCtrl.seasonsPassed % 4) + " quarters have passed";
 
-				UpdateEventLogs(season.ToString() + " has begun, sire!" + foodString.ToString());
+				UpdateEventLogs(season + " has begun, sire!" + foodString);
 
 				getSeasonColor();
 
@@ -1628,7 +1624,7 @@ public class GameController : MonoBehaviour {
 			break;
 
 			case 2:
-				int goldMod2 = (int)(20 + 20 * influenceFactor);
+				int goldMod2 = 20 + 20 * influenceFactor;
 				UpdateEventLogs("A thief has been caught recently.");
 				eventContainerText.text = "We've caught a thief, sire. What should we do with him?";
 
@@ -1674,10 +1670,10 @@ public class GameController : MonoBehaviour {
 				// These are float fields, so the ratio is not truncated. Example: resA 2, resB 4,
 				// takenGold1 300 gives a ratio of 0.5. The player pays 150 of resource 4 for 300
 				// of resource 2.
-				float component1 = (float)(resA / resB);
-				float component2 = (float)(resC / resD);
-				float offer1 = (float)(component1 * takenGold1);
-				float offer2 = (float)(component2 * takenGold2);
+				float component1 = resA / resB;
+				float component2 = resC / resD;
+				float offer1 = component1 * takenGold1;
+				float offer2 = component2 * takenGold2;
 
 				int offerRes = (int)offer1;
 				int offerRes2 = (int)offer2;
@@ -1816,7 +1812,7 @@ public class GameController : MonoBehaviour {
 			break;
 
 			case 9:
-				int goldMod3 = (int)(150 + 150 * influenceFactor);
+				int goldMod3 = 150 + 150 * influenceFactor;
 				UpdateEventLogs("A murderer has been caught recently.");
 				eventContainerText.text = "Someone commited a murder couple days ago." +
 								"\nGuards have captured that man today." +
@@ -2163,18 +2159,15 @@ public class GameController : MonoBehaviour {
 	}
 
 	public virtual void haltGame(bool @bool) {
-		bool _true = true;
 		// haltGame(false) sets halt, which stops the automatic resume countdown in Update.
 		// haltGame(true) clears it and resumes play.
-		halt = @bool == _true ? false : true;
+		halt = !@bool;
 		gameRunning = @bool;
 	}
 
 	public virtual int GetOverchargeLimit(int overchargeLevel) {
-		int limit = 0;
 		// Level 0 needs 1000, level 1 needs 10000, and so on. Level 5 and above is fixed at 10^7.
-		limit = (int)(overchargeLevel >= 5 ? Mathf.Pow(10,7) : Mathf.Pow(10,3 + overchargeLevel));
-		return limit;
+		return (int)(overchargeLevel >= 5 ? Mathf.Pow(10,7) : Mathf.Pow(10,3 + overchargeLevel));
 	}
 
 	/// <summary>

@@ -21,7 +21,7 @@ public class InfluenceDisplayController : MonoBehaviour
 	public virtual void Update()
 	{
 		// Rewritten every frame, so the label follows influence with no event or polling interval.
-		GetComponent<Text>().text = "Influence: " + (object)gameController.influence;
+		GetComponent<Text>().text = "Influence: " + gameController.influence;
 	}
 
 	public virtual void Main()

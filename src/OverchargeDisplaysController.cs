@@ -64,8 +64,7 @@ public class OverchargeDisplaysController : MonoBehaviour
 	public virtual void Overcharge(string resource)
 	{
 		dataCtrl.PlayButtonSound();
-		string text = resource;
-		if (text == "Food")
+		if (resource == "Food")
 		{
 			// Keeps 10% of the stock, truncated: 12,345 food becomes 1,234.
 			gameController.food = (int)(gameController.food * 0.1f);
@@ -73,31 +72,31 @@ public class OverchargeDisplaysController : MonoBehaviour
 			// Every overcharge, of any resource, adds one to the shared influence gain factor.
 			dataCtrl.influenceGainFactor++;
 		}
-		else if (text == "Wood")
+		else if (resource == "Wood")
 		{
 			gameController.wood = (int)(gameController.wood * 0.1f);
 			dataCtrl.woodOvercharge++;
 			dataCtrl.influenceGainFactor++;
 		}
-		else if (text == "Stone")
+		else if (resource == "Stone")
 		{
 			gameController.stone = (int)(gameController.stone * 0.1f);
 			dataCtrl.stoneOvercharge++;
 			dataCtrl.influenceGainFactor++;
 		}
-		else if (text == "Ale")
+		else if (resource == "Ale")
 		{
 			gameController.ale = (int)(gameController.ale * 0.1f);
 			dataCtrl.aleOvercharge++;
 			dataCtrl.influenceGainFactor++;
 		}
-		else if (text == "Gold")
+		else if (resource == "Gold")
 		{
 			gameController.gold = (int)(gameController.gold * 0.1f);
 			dataCtrl.goldOvercharge++;
 			dataCtrl.influenceGainFactor++;
 		}
-		else if (text == "Metal")
+		else if (resource == "Metal")
 		{
 			gameController.metal = (int)(gameController.metal * 0.1f);
 			dataCtrl.metalOvercharge++;
