@@ -104,7 +104,7 @@ public class AchievementsController : MonoBehaviour {
     public virtual void Update() {
         timer -= Time.deltaTime;
         if (SceneManager.GetActiveScene().name == "game_mode") {
-            if (!(timer > 0)) {
+            if (timer <= 0) {
                 // Resetting to 1 rather than adding 1 drops any overshoot, so checks stay at least
                 // a second apart.
                 timer = 1f;
@@ -114,7 +114,7 @@ public class AchievementsController : MonoBehaviour {
                 showTimer -= Time.deltaTime;
                 // A popup stays up for 3.5 seconds; a new unlock during that time replaces the
                 // text without restarting the countdown.
-                if (!(showTimer > 0)) {
+                if (showTimer <= 0) {
                     showTimer = 3.5f;
                     showAchievement = false;
                     HideAchievement();
@@ -157,7 +157,7 @@ public class AchievementsController : MonoBehaviour {
         BinaryFormatter formatter = new BinaryFormatter();
         // File.Create truncates any existing file, so a failure while serializing leaves a partial
         // file.
-        FileStream file = File.Create(String.Concat(new object[] {Application.persistentDataPath, "/achievementsInfo.dat"}));
+        FileStream file = File.Create(Application.persistentDataPath + "/achievementsInfo.dat");
         AchievementsData data = new AchievementsData();
         data.achievementsArray = achievementsArray;
         data.well = well;
@@ -178,11 +178,11 @@ public class AchievementsController : MonoBehaviour {
     /// With no file present the fresh empty 25-slot array from Awake is kept.
     /// </summary>
     public virtual void LoadAchievements() {
-        if (File.Exists(String.Concat(new object[] {Application.persistentDataPath, "/achievementsInfo.dat"}))) {
+        if (File.Exists(Application.persistentDataPath + "/achievementsInfo.dat")) {
             BinaryFormatter formatter = new BinaryFormatter();
             // The binder limits deserialization to the few types this file is expected to contain.
             formatter.Binder = new AchievementsBinder();
-            FileStream file = File.Open(String.Concat(new object[] {Application.persistentDataPath, "/achievementsInfo.dat"}), FileMode.Open);
+            FileStream file = File.Open(Application.persistentDataPath + "/achievementsInfo.dat", FileMode.Open);
             AchievementsData data;
             try {
                 data = (AchievementsData)(formatter.Deserialize(file));
@@ -292,7 +292,7 @@ public class AchievementsController : MonoBehaviour {
     public virtual void ParseAchievement(int id, string name) {
         // Any non-null value counts as unlocked; the string itself is never read back.
         achievementsArray[id] = "unlocked";
-        ShowAchievement(String.Concat("Achievement unlocked:\n", name));
+        ShowAchievement("Achievement unlocked:\n" + name);
     }
     public virtual void ShowAchievement(string label) {
         achievementPanel.SetActive(true);

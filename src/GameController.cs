@@ -2123,27 +2123,27 @@ public class GameController : MonoBehaviour {
 		bool res = false;
 		switch(id) {
 			case 1:
-			res = (food < compareTo ? false : true);
+			res = food >= compareTo;
 			break;
 
 			case 2:
-			res = (wood < compareTo ? false : true);
+			res = wood >= compareTo;
 			break;
 
 			case 3:
-			res = (stone < compareTo ? false : true);
+			res = stone >= compareTo;
 			break;
 
 			case 4:
-			res = (ale < compareTo ? false : true);
+			res = ale >= compareTo;
 			break;
 
 			case 5:
-			res = (gold < compareTo ? false : true);
+			res = gold >= compareTo;
 			break;
 
 			case 6:
-			res = (metal < compareTo ? false : true);
+			res = metal >= compareTo;
 			break;
 		}
 		return res;

@@ -50,7 +50,7 @@ public class OverchargeDisplaysController : MonoBehaviour
 	{
 		// Refreshes the displays about once a second instead of every frame.
 		timer -= Time.deltaTime;
-		if (!(timer > 0))
+		if (timer <= 0)
 		{
 			timer = 1f;
 			UpdateOverchargeDisplays();

@@ -26,9 +26,9 @@ public class PremiumButton : MonoBehaviour
 	public virtual void Awake()
 	{
 		// Inspector values win; an empty string falls back to the built-in text.
-		strPremium = !(strPremium != string.Empty) ? "Premium" : strPremium;
-		strTripleInfluence = !(strTripleInfluence != string.Empty) ? "Permanently triple\nyour Influence gain!" : strTripleInfluence;
-		strAllPurchased = !(strAllPurchased != string.Empty) ? "Thank you so much\nfor your support! =]" : strAllPurchased;
+		strPremium = strPremium == string.Empty ? "Premium" : strPremium;
+		strTripleInfluence = strTripleInfluence == string.Empty ? "Permanently triple\nyour Influence gain!" : strTripleInfluence;
+		strAllPurchased = strAllPurchased == string.Empty ? "Thank you so much\nfor your support! =]" : strAllPurchased;
 		button = GetComponent<Button>();
 		// Expects the button's first child to hold the label Text.
 		bText = button.transform.GetChild(0).GetComponent<Text>();
