@@ -26,11 +26,11 @@ public class DisplayInfluenceGain : MonoBehaviour
     
     public virtual void  findDataController()
     {
-        var gameControllerObject = GameObject.FindWithTag("Data Controller");
-        if (gameControllerObject != null)
+        var dataControllerObject = GameObject.FindWithTag("Data Controller");
+        if (dataControllerObject != null)
         {
             dataCtrl =
-                ((DataController) (gameControllerObject.GetComponent(typeof(DataController))));
+                ((DataController) (dataControllerObject.GetComponent(typeof(DataController))));
         }
         
         if (dataCtrl == null)

@@ -53,10 +53,10 @@ public class EventLogToggleController : MonoBehaviour {
 
 	public virtual void findDataController () 
 	{
-		var gameControllerObject = GameObject.FindWithTag ("Data Controller");
-		if (gameControllerObject != null)
+		var dataControllerObject = GameObject.FindWithTag ("Data Controller");
+		if (dataControllerObject != null)
 		{
-			dataCtrl = (DataController) gameControllerObject.GetComponent (typeof(DataController));
+			dataCtrl = (DataController) dataControllerObject.GetComponent (typeof(DataController));
 		}
 		if (dataCtrl == null)
 		{

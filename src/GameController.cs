@@ -173,11 +173,11 @@ public class GameController : MonoBehaviour {
 
 	public virtual void findDataController ()
 	{
-			GameObject gameControllerObject = GameObject.FindWithTag("Data Controller");
+			GameObject dataControllerObject = GameObject.FindWithTag("Data Controller");
 
-			if (gameControllerObject != null) 
+			if (dataControllerObject != null) 
 			{
-					dataCtrl = (DataController) gameControllerObject.GetComponent(typeof (DataController));
+					dataCtrl = (DataController) dataControllerObject.GetComponent(typeof (DataController));
 			}
 			
 			if (dataCtrl == null) {
@@ -323,36 +323,34 @@ public class GameController : MonoBehaviour {
 		if (gameRunning == true) {
 			////// VARIABLES ////////
 
-			bool btn_innPurchased = false;
+			bool innMissing = false;
 
-			// The flag reads true when the building is missing. The names are inverted relative to
-			// their values.
-			if (inn >= 1) btn_innPurchased = false;
-			else btn_innPurchased = true;
+			if (inn >= 1) innMissing = false;
+			else innMissing = true;
 
-			bool btn_wheatFarmPurchased = false;
-			if (wheatFarm >= 1) btn_wheatFarmPurchased = false;
-			else btn_wheatFarmPurchased = true;
+			bool wheatFarmMissing = false;
+			if (wheatFarm >= 1) wheatFarmMissing = false;
+			else wheatFarmMissing = true;
 
-			bool btn_stoneQuarryPurchased = false;
-			if (stoneQuarry >= 1) btn_stoneQuarryPurchased = false;
-			else btn_stoneQuarryPurchased = true;
+			bool stoneQuarryMissing = false;
+			if (stoneQuarry >= 1) stoneQuarryMissing = false;
+			else stoneQuarryMissing = true;
 
-			bool btn_woodcuttersHutPurchased = false;
-			if (woodcuttersHut >= 1) btn_woodcuttersHutPurchased = false;
-			else btn_woodcuttersHutPurchased = true;
+			bool woodcuttersHutMissing = false;
+			if (woodcuttersHut >= 1) woodcuttersHutMissing = false;
+			else woodcuttersHutMissing = true;
 
-			bool btn_hopsFarmPurchased = false;
-			if (hopsFarm >= 1) btn_hopsFarmPurchased = false;
-			else btn_hopsFarmPurchased = true;
+			bool hopsFarmMissing = false;
+			if (hopsFarm >= 1) hopsFarmMissing = false;
+			else hopsFarmMissing = true;
 
-			bool btn_breweryPurchased = false;
-			if (brewery >= 1) btn_breweryPurchased = false;
-			else btn_breweryPurchased = true;
+			bool breweryMissing = false;
+			if (brewery >= 1) breweryMissing = false;
+			else breweryMissing = true;
 
-			bool btn_ironMinePurchased = false;
-			if (ironMine >= 1) btn_ironMinePurchased = false;
-			else btn_ironMinePurchased = true;
+			bool ironMineMissing = false;
+			if (ironMine >= 1) ironMineMissing = false;
+			else ironMineMissing = true;
 
 			////// VARIABLES ////////
 
@@ -422,7 +420,7 @@ public class GameController : MonoBehaviour {
 				if (currTile.buttonText.text == "Brothel") {
 					brothel++;
 					occupiedTiles++;
-					if (btn_innPurchased == true) {
+					if (innMissing == true) {
 						currTile.button.colors = currTile.inactiveColors.colorBlock;
 					} else {
 						currTile.button.colors = currTile.occupiedColors.colorBlock;
@@ -459,7 +457,7 @@ public class GameController : MonoBehaviour {
 				if (currTile.buttonText.text == "Mill and Bakery") {
 					millAndBakery++;
 					occupiedTiles++;
-					if (btn_wheatFarmPurchased == true) {
+					if (wheatFarmMissing == true) {
 						currTile.button.colors = currTile.inactiveColors.colorBlock;
 					} else {
 						currTile.button.colors = currTile.occupiedColors.colorBlock;
@@ -472,7 +470,7 @@ public class GameController : MonoBehaviour {
 				if (currTile.buttonText.text == "Brewery") {
 					brewery++;
 					occupiedTiles++;
-					if (btn_hopsFarmPurchased == true) {
+					if (hopsFarmMissing == true) {
 						currTile.button.colors = currTile.inactiveColors.colorBlock;
 					} else {
 						currTile.button.colors = currTile.occupiedColors.colorBlock;
@@ -481,7 +479,7 @@ public class GameController : MonoBehaviour {
 				if (currTile.buttonText.text == "Brewers' Guild") {
 					brewersGuild++;
 					occupiedTiles++;
-					if (btn_hopsFarmPurchased == true || btn_breweryPurchased == true) {
+					if (hopsFarmMissing == true || breweryMissing == true) {
 						currTile.button.colors = currTile.inactiveColors.colorBlock;
 					} else {
 						currTile.button.colors = currTile.occupiedColors.colorBlock;
@@ -502,7 +500,7 @@ public class GameController : MonoBehaviour {
 				if (currTile.buttonText.text == "Carpenter") {
 					carpenter++;
 					occupiedTiles++;
-					if (btn_woodcuttersHutPurchased == true) {
+					if (woodcuttersHutMissing == true) {
 						currTile.button.colors = currTile.inactiveColors.colorBlock;
 					} else {
 						currTile.button.colors = currTile.occupiedColors.colorBlock;
@@ -515,7 +513,7 @@ public class GameController : MonoBehaviour {
 				if (currTile.buttonText.text == "Stonemason") {
 					stonemason++;
 					occupiedTiles++;
-					if (btn_stoneQuarryPurchased == true) {
+					if (stoneQuarryMissing == true) {
 						currTile.button.colors = currTile.inactiveColors.colorBlock;
 					} else {
 						currTile.button.colors = currTile.occupiedColors.colorBlock;
@@ -528,7 +526,7 @@ public class GameController : MonoBehaviour {
 				if (currTile.buttonText.text == "Metallurgical Workshop") {
 					metallurgicalWorkshop++;
 					occupiedTiles++;
-					if (btn_ironMinePurchased == true) {
+					if (ironMineMissing == true) {
 						currTile.button.colors = currTile.inactiveColors.colorBlock;
 					} else {
 						currTile.button.colors = currTile.occupiedColors.colorBlock;
@@ -870,14 +868,14 @@ public class GameController : MonoBehaviour {
 			else backString = "Back";
 
 			foreach(Button t in purchaseButtons) {
-				PurchaseButtonController atm = t.GetComponent<PurchaseButtonController>();
+				PurchaseButtonController purchaseCtrl = t.GetComponent<PurchaseButtonController>();
 				// With a tile chosen, a button is enabled only if every listed cost is met.
 				// Without a tile, only button 0 stays enabled outside the category menu.
 				if (chosenTileID > -1) {
-					if (gold < atm.buttonGold ||
-						wood < atm.buttonWood ||
-						stone < atm.buttonStone ||
-						metal < atm.buttonIron
+					if (gold < purchaseCtrl.buttonGold ||
+						wood < purchaseCtrl.buttonWood ||
+						stone < purchaseCtrl.buttonStone ||
+						metal < purchaseCtrl.buttonIron
 						) {
 						t.interactable = false;
 					} else {
@@ -885,7 +883,7 @@ public class GameController : MonoBehaviour {
 					}
 				}
 				else {
-					if (sidebarMode != "ShowPurchaseList" && atm.purchaseButtonID != 0) t.interactable = false;
+					if (sidebarMode != "ShowPurchaseList" && purchaseCtrl.purchaseButtonID != 0) t.interactable = false;
 					else t.interactable = true;
 				}
 			}
@@ -1664,30 +1662,30 @@ public class GameController : MonoBehaviour {
 
 				// Both amounts grow with influenceFactor. Example: a roll of 300 with factor 2
 				// becomes 900.
-				int takenGold1 = UnityEngine.Random.Range(100, 700); takenGold1 += takenGold1 * influenceFactor;
-				int takenGold2 = UnityEngine.Random.Range( 20,  70); takenGold2 += takenGold2 * influenceFactor;
+				int givenAmount1 = UnityEngine.Random.Range(100, 700); givenAmount1 += givenAmount1 * influenceFactor;
+				int takenAmount2 = UnityEngine.Random.Range( 20,  70); takenAmount2 += takenAmount2 * influenceFactor;
 
 				// These are float fields, so the ratio is not truncated. Example: resA 2, resB 4,
-				// takenGold1 300 gives a ratio of 0.5. The player pays 150 of resource 4 for 300
+				// givenAmount1 300 gives a ratio of 0.5. The player pays 150 of resource 4 for 300
 				// of resource 2.
 				float component1 = resA / resB;
 				float component2 = resC / resD;
-				float offer1 = component1 * takenGold1;
-				float offer2 = component2 * takenGold2;
+				float offer1 = component1 * givenAmount1;
+				float offer2 = component2 * takenAmount2;
 
-				int offerRes = (int)offer1;
-				int offerRes2 = (int)offer2;
+				int takenAmount1 = (int)offer1;
+				int givenAmount2 = (int)offer2;
 
 				eventButtons[x].gameObject.SetActive(true);
-				eventButtons[x].GetComponent<EventButtonController>().SetupEventButton("Wandering Vendor", "Pay " + offerRes + " " + GetResourceString((int)resB), "for " + takenGold1 + " " + GetResourceString((int)resA), (int)resB, offerRes, (int)resA, takenGold1);
+				eventButtons[x].GetComponent<EventButtonController>().SetupEventButton("Wandering Vendor", "Pay " + takenAmount1 + " " + GetResourceString((int)resB), "for " + givenAmount1 + " " + GetResourceString((int)resA), (int)resB, takenAmount1, (int)resA, givenAmount1);
 				// The button is disabled when the player cannot pay the asked resource.
-				if (CompareResource((int)resB, offerRes)) eventButtons[x].interactable = true;
+				if (CompareResource((int)resB, takenAmount1)) eventButtons[x].interactable = true;
 				else eventButtons[x].interactable = false;
 				x++;
 
 				eventButtons[x].gameObject.SetActive(true);
-				eventButtons[x].GetComponent<EventButtonController>().SetupEventButton("Wandering Vendor", "Pay " + takenGold2 + " " + GetResourceString((int)resC), "for " + offerRes2 + " " + GetResourceString((int)resD), (int)resC, takenGold2, (int)resD, offerRes2);
-				if (CompareResource((int)resC, takenGold2)) eventButtons[x].interactable = true;
+				eventButtons[x].GetComponent<EventButtonController>().SetupEventButton("Wandering Vendor", "Pay " + takenAmount2 + " " + GetResourceString((int)resC), "for " + givenAmount2 + " " + GetResourceString((int)resD), (int)resC, takenAmount2, (int)resD, givenAmount2);
+				if (CompareResource((int)resC, takenAmount2)) eventButtons[x].interactable = true;
 				else eventButtons[x].interactable = false;
 				x++;
 
@@ -2158,11 +2156,11 @@ public class GameController : MonoBehaviour {
 		eventLogText.text = text;
 	}
 
-	public virtual void haltGame(bool @bool) {
+	public virtual void haltGame(bool running) {
 		// haltGame(false) sets halt, which stops the automatic resume countdown in Update.
 		// haltGame(true) clears it and resumes play.
-		halt = !@bool;
-		gameRunning = @bool;
+		halt = !running;
+		gameRunning = running;
 	}
 
 	public virtual int GetOverchargeLimit(int overchargeLevel) {

@@ -210,9 +210,9 @@ public class UpgradeButtonController : MonoBehaviour
 	
 	public void findDataController ()
 	{
-		GameObject dataTest = GameObject.FindWithTag ("Data Controller");
-		if (dataTest != null) {
-			dataCtrl = (DataController) dataTest.GetComponent (typeof(DataController));
+		GameObject dataControllerObject = GameObject.FindWithTag ("Data Controller");
+		if (dataControllerObject != null) {
+			dataCtrl = (DataController) dataControllerObject.GetComponent (typeof(DataController));
 			
 		}
 		// Only logs; later calls on dataCtrl will still fail if it is missing.
